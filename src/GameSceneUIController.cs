@@ -65,7 +65,7 @@ public class GameSceneUIConTroller : MonoBehaviour {
 		print ("oldDate: " + savedDateForRateUs);
 
 		var difference = currentDateForRateUs.Subtract(savedDateForRateUs);
-		totalDaysForRateUs = difference.TotalMinutes;
+		totalDaysForRateUs = difference.TotalDays;
 		print ("Difference: " + totalDaysForRateUs);
 	}
 
