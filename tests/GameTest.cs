@@ -66,7 +66,8 @@ public abstract class GameTest : IDisposable
 	/// <summary>Plays from the menu to the first aim, when a tap may fire.</summary>
 	protected void PlayToAim()
 	{
-		Click("PlayButton");
+		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MainMenu")
+			Click("PlayButton");
 		EngineHost.RunFrames(1);
 		WaitFor(() => RopeGenerator.instance.canFire);
 	}
@@ -76,6 +77,8 @@ public abstract class GameTest : IDisposable
 	{
 		PlayToAim();
 		EngineHost.Tap(new Vector3(960, 540, 0));
+		Transform arrow = Find("Arrow").transform, building = Find("Building(Clone)").transform;
+		WaitFor(() => arrow.position.x >= building.position.x - 30);
 		Trigger("enter", "Arrow", "Building(Clone)");
 	}
 
@@ -84,6 +87,9 @@ public abstract class GameTest : IDisposable
 	{
 		ShootAndHit();
 		Trigger("exit", "Platform(Clone)", "Player");
+		// No physics here: the hero is put where the swing would have thrown it, on the platform.
+		Vector3 platform = NextPlatform.transform.position;
+		Movementscript.instance.transform.position = new Vector3(platform.x - 20, platform.y + 20, 0);
 		Collide("enter", "Player", "Platform(Clone)");
 		Collide("enter", "Player", "Platform(Clone)");
 	}
