@@ -162,8 +162,8 @@ namespace UnityEngine
 			if (ca == null || cb == null)
 				return (ca == null ? first : second) + " has no enabled collider";
 			string message = (trigger ? "OnTrigger" : "OnCollision") + suffix;
-			SendEvent(a, message, trigger ? cb : new Collision2D(b, cb, cb.ClosestPoint(a.transform.position)));
-			SendEvent(b, message, trigger ? ca : new Collision2D(a, ca, ca.ClosestPoint(b.transform.position)));
+			SendEvent(a, message, trigger ? cb : new Collision2D(b, cb.ClosestPoint(a.transform.position)));
+			SendEvent(b, message, trigger ? ca : new Collision2D(a, ca.ClosestPoint(b.transform.position)));
 			return (trigger ? "trigger " : "collide ") + phase + " " + first + " " + second;
 		}
 

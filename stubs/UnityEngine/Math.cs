@@ -30,7 +30,6 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
@@ -104,17 +103,6 @@ namespace UnityEngine
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
-
-		/// <summary>The turn about z in degrees, 0 to 360.</summary>
-		public float zAngle
-		{
-			get
-			{
-				Vector3 r = this * Vector3.right;
-				float angle = (float)(Math.Atan2(r.y, r.x) * 180.0 / Math.PI);
-				return angle < 0 ? angle + 360f : angle;
-			}
-		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{

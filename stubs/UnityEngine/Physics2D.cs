@@ -76,7 +76,6 @@ namespace UnityEngine
 		public float angularVelocity;
 		public float drag;
 		public float gravityScale = 1f;
-		public float mass = 1f;
 		public Vector2 centerOfMass;
 		public float rotation;
 
@@ -89,7 +88,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			velocity = velocity + (mode == ForceMode2D.Impulse ? force * (1f / mass) : force * (Time.deltaTime / mass));
+			velocity = velocity + (mode == ForceMode2D.Impulse ? force : force * Time.deltaTime);
 		}
 	}
 
@@ -124,15 +123,13 @@ namespace UnityEngine
 
 	public class Collision2D
 	{
-		public Collision2D(GameObject other, Collider2D collider, Vector2 point)
+		public Collision2D(GameObject other, Vector2 point)
 		{
 			gameObject = other;
-			this.collider = collider;
 			contacts = new[] { new ContactPoint2D { point = point } };
 		}
 
 		public GameObject gameObject { get; }
-		public Collider2D collider { get; }
 		public ContactPoint2D[] contacts { get; }
 	}
 
