@@ -128,7 +128,10 @@ namespace UnityEngine
 
 		public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
 
-		/// <summary>Presses a button of the active scene if it is active and interactable; tells what happened.</summary>
+		/// <summary>
+		/// Presses a button of the active scene if it is active and interactable, in the next frame,
+		/// which runs: selects it in the event system and calls what its onClick holds. Tells what happened.
+		/// </summary>
 		public static string Click(string objectName)
 		{
 			GameObject go = Find(objectName);
