@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
 	public const int Heroes = 12;
-	public static readonly string[] heroSpriteNames = { "head", "torso", "legs" };
+	static readonly string[] heroSpriteNames = { "head", "torso", "legs" };
 
 	public static void Register()
 	{

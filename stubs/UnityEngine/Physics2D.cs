@@ -107,7 +107,6 @@ namespace UnityEngine
 	public struct JointMotor2D
 	{
 		public float motorSpeed;
-		public float maxMotorTorque;
 	}
 
 	public class HingeJoint2D : Joint2D

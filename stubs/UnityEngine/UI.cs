@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UI components, the event system, events and scene loading,
 // written from the calls in src/. Nothing is drawn; a button's onClick is wired by the scene builders.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
