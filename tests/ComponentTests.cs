@@ -99,4 +99,39 @@ public class ComponentTests : GameTest
 		EngineHost.RunFrames(1);
 		Assert.Equal(202.5f, camera.orthographicSize, 3);
 	}
+
+	[Fact]
+	public void GenevineCollisionDetectorTurnsTrueFromTheSecondPlatformEntry()
+	{
+		EngineHost.Reset(save);
+		GameObject detectorObject = Make("Detector", Vector3.zero);
+		detectorObject.AddComponent<BoxCollider2D>();
+		GenevineCollisionDetector detector = detectorObject.AddComponent<GenevineCollisionDetector>();
+		Make("PlatForm", Vector3.zero).AddComponent<BoxCollider2D>().tag = "PlatForm";
+		Make("Other", Vector3.zero).AddComponent<BoxCollider2D>();
+
+		Trigger("enter", "Detector", "PlatForm");
+		Trigger("enter", "Detector", "Other");
+		Assert.Equal((1, false), (detector.collisioCount, detector.isGenivineCollision));
+		Trigger("enter", "Detector", "PlatForm");
+		Assert.Equal((2, true), (detector.collisioCount, detector.isGenivineCollision));
+		Trigger("enter", "Detector", "Other");
+		Assert.True(detector.isGenivineCollision);
+	}
+
+	[Fact]
+	public void SwingPositionDetectorStopsTheWalkOnlyForTheSwingPosition()
+	{
+		Click("PlayButton");
+		EngineHost.RunFrames(1);
+		Find("Player").AddComponent<SwingPositionDetector>();
+		GameObject marker = Make("Marker", Movementscript.instance.transform.position);
+		marker.AddComponent<BoxCollider2D>().isTrigger = true;
+
+		Trigger("stay", "Player", "Marker");
+		Assert.True(Movementscript.instance.isMovingOnPlatform);
+		marker.tag = "SwingPosition";
+		Trigger("stay", "Player", "Marker");
+		Assert.False(Movementscript.instance.isMovingOnPlatform);
+	}
 }
