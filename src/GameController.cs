@@ -243,6 +243,13 @@ public class GameController : MonoBehaviour {
 			fileStream = File.Open(Application.persistentDataPath + "/GameData.dat", FileMode.Open);
 			data = (GameData)bf.Deserialize(fileStream);
 		}catch (Exception) {
+			// A save that is there but unreadable is kept as GameData.dat.bak before the first
+			// launch's defaults overwrite it.
+			if (fileStream != null) {
+				fileStream.Close();
+				fileStream = null;
+				File.Copy(Application.persistentDataPath + "/GameData.dat", Application.persistentDataPath + "/GameData.dat.bak", true);
+			}
         }finally {
 			if (fileStream != null) {
 				fileStream.Close();

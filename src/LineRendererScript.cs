@@ -16,8 +16,8 @@ public class LineRendererScript : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-        dottedLine.enabled = true;
         dottedLine = GetComponent<LineRenderer>();
+        dottedLine.enabled = true;
 
     }
     public void EnableDottedLine() {

@@ -28,8 +28,8 @@ public class PlatformInitiator : MonoBehaviour {
     void GenerateARandomNoForSystem()
     {
 
-        // The integer overload excludes the upper bound, so temp is 0 to 4.
-        int temp = Random.Range(0, 5);
+        // The integer overload excludes the upper bound, so temp is 0 to 5.
+        int temp = Random.Range(0, 6);
 
         // On the first call a draw of 0 becomes 1, so the first platform never uses system_0.
         if(istTime && temp == 0)

@@ -45,8 +45,9 @@ public class RopeShooter : MonoBehaviour {
 
 		RaycastHit2D hit = Physics2D.Raycast (shootPosition, direction, Mathf.Infinity);
 		if (hit.collider!=null) {
-			// Each hit adds another joint to ropeShooter; rope refers only to the newest one.
-			rope = ropeShooter.AddComponent<HingeJoint2D> ();
+			// The first hit adds the joint to ropeShooter; later hits move that one joint.
+			if (!rope)
+				rope = ropeShooter.AddComponent<HingeJoint2D> ();
 			rope.connectedBody = hit.rigidbody;
 			// Turned off so the connectedAnchor set below is not recalculated. With no rigidbody
 			// on the hit, (0,0) is a world point.
@@ -59,7 +60,7 @@ public class RopeShooter : MonoBehaviour {
 
 			rope.useMotor = true;
 			JointMotor2D m = rope.motor;
-			m.motorSpeed = 45;
+			m.motorSpeed = mootorSpeed;
 			rope.motor = m;
 		}
 	}

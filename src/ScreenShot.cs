@@ -61,7 +61,10 @@ public class ScreenShot : MonoBehaviour {
         // Capture is asynchronous; the one-second wait gives the file time to be written.
         yield return new WaitForSeconds(1);
 
-        // In the editor only the screenshot is taken, and the flag is then released.
+        // Released before the share sheet, so a share that throws doesn't block later ones.
+        isProcessing = false;
+
+        // In the editor only the screenshot is taken.
         if (!Application.isEditor)
         {
 
@@ -82,9 +85,5 @@ public class ScreenShot : MonoBehaviour {
             currentActivity.Call("startActivity", jChooser);
             
         }
-
-        
-        
-        isProcessing = false;
     }
 }

@@ -7,13 +7,13 @@ public class TestScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		rb.centerOfMass = rotateArround.position;
+		rb.centerOfMass = rb.transform.InverseTransformPoint(rotateArround.position);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		rb.centerOfMass = rotateArround.position;
+		rb.centerOfMass = rb.transform.InverseTransformPoint(rotateArround.position);
 		float angle = speed * Time.deltaTime;
-		rb.MoveRotation(angle);
+		rb.MoveRotation(rb.rotation + angle);
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Android bridge of the Unity engine (AndroidJavaClass, AndroidJavaObject) and the
 // phone's share sheet, written from the calls in src/ScreenShot.cs. No Java runs: each object keeps
 // what is set on it, static fields answer with their own names, and startActivity on the current
-// activity prints the share sheet: its title, type, text and stream.
+// activity prints the share sheet: its title, type, text and stream. While a test sets
+// rejectFileUris, it throws on a file:// stream, as recent Android versions do.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,7 @@ namespace UnityEngine
 		public readonly object[] arguments;
 		public string action, type;
 		public readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+		public static bool rejectFileUris;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
@@ -39,6 +41,8 @@ namespace UnityEngine
 				throw new NotSupportedException(className + "." + methodName);
 			AndroidJavaObject chooser = (AndroidJavaObject)args[0];
 			AndroidJavaObject intent = (AndroidJavaObject)chooser.arguments[0];
+			if (rejectFileUris && Describe(intent.extras["EXTRA_STREAM"]).StartsWith("file://"))
+				throw new InvalidOperationException("file URI exposed beyond the app");
 			Console.WriteLine("Share sheet: " + chooser.arguments[1] + " | type " + intent.type
 				+ string.Concat(intent.extras.Select(e => " | " + e.Key + " " + Describe(e.Value))));
 		}

@@ -48,6 +48,9 @@ public class ComponentTests : GameTest
 		Assert.Equal((true, 45f), (rope.useMotor, rope.motor.motorSpeed));
 		Assert.True(shooter.lineRenderer.enabled);
 		Assert.Equal(new Vector3(-4, 1, 0), shooter.lineRenderer.GetPosition(1));
+
+		EngineHost.Tap(new Vector3(960, 540, 0));
+		Assert.Single(shooterObject.GetComponentsInChildren<HingeJoint2D>());
 	}
 
 	[Fact]
@@ -79,15 +82,17 @@ public class ComponentTests : GameTest
 	public void TestScriptTurnsTheBodyAboutTheGivenPoint()
 	{
 		EngineHost.Reset(save);
-		GameObject body = Make("Body", Vector3.zero);
+		GameObject body = Make("Body", new Vector3(1, 0, 0));
 		TestScript script = body.AddComponent<TestScript>();
 		script.rb = body.AddComponent<Rigidbody2D>();
 		script.rotateArround = Make("Pivot", new Vector3(2, 3, 0)).transform;
 		script.speed = 60;
 		EngineHost.RunFrames(1);
-		Assert.Equal((2f, 3f), (script.rb.centerOfMass.x, script.rb.centerOfMass.y));
+		Assert.Equal((1f, 3f), (script.rb.centerOfMass.x, script.rb.centerOfMass.y));
 		Assert.Equal(1f, script.rb.rotation, 4);
 		Assert.Equal(System.Math.Sin(System.Math.PI / 180), (body.transform.rotation * Vector3.right).y, 4);
+		EngineHost.RunFrames(1);
+		Assert.Equal(2f, script.rb.rotation, 4);
 	}
 
 	[Fact]

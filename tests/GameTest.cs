@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
 		AdsNetwork.rewardedVideoLoaded = true;
 		AdsNetwork.interstitialsShown = 0;
 		AppStore.SetPaid(false);
+		AndroidJavaObject.rejectFileUris = false;
 		GamesService.steps.Clear();
 		GamesService.unlocked.Clear();
 		GamesService.bestScores.Clear();

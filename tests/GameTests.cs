@@ -334,6 +334,16 @@ public class GameTests : GameTest
 		Assert.Contains("Achievements: unlocked", printed);
 		Assert.Contains("Leaderboards:", printed);
 
+		AndroidJavaObject.rejectFileUris = true;
+		Click("ShareButton");
+		EngineHost.Wait(1.1f);
+		Assert.Single(EngineHost.errors);
+		EngineHost.errors.Clear();
+		AndroidJavaObject.rejectFileUris = false;
+		Click("ShareButton");
+		EngineHost.Wait(1.1f);
+		Assert.Contains("Share sheet:", Printed());
+
 		ScoreSystem.instance.scoreCount = 20;
 		GameSceneUIConTroller.instance.TryToSetRateUsActive();
 		Click("RateUsButton");

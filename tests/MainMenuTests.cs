@@ -24,6 +24,11 @@ public class MainMenuTests : GameTest
 
 		Assert.Equal((321, 4, false), (Game.diamonds, Game.selectedPlayer, Game.isGameStartedFirstTime));
 		Assert.Equal(firstLaunch, PlayerPrefs.GetString("sysString"));
+
+		File.WriteAllText(Path.Combine(save, "GameData.dat"), "unreadable");
+		Launch();
+		Assert.Equal(0, Game.diamonds);
+		Assert.Equal("unreadable", File.ReadAllText(Path.Combine(save, "GameData.dat.bak")));
 	}
 
 	[Fact]
