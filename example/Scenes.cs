@@ -179,7 +179,7 @@ public static class Scenes
 		cameraMovement.offset = cameraX - 250f;
 		cameraMovement.speed = 400f;
 
-		GameSceneUIConTroller ui = BuildGameUi(out ScoreSystem score);
+		GameSceneUIController ui = BuildGameUi(out ScoreSystem score);
 		Make("ScreenShot").AddComponent<ScreenShot>();
 
 		BuildingController buildings = Make("BuildingController").AddComponent<BuildingController>();
@@ -216,10 +216,10 @@ public static class Scenes
 		MakeText("InstructionsText", instructions.transform, "Tap to shoot the arrow");
 	}
 
-	static GameSceneUIConTroller BuildGameUi(out ScoreSystem score)
+	static GameSceneUIController BuildGameUi(out ScoreSystem score)
 	{
 		GameObject canvas = Make("Canvas");
-		GameSceneUIConTroller ui = canvas.AddComponent<GameSceneUIConTroller>();
+		GameSceneUIController ui = canvas.AddComponent<GameSceneUIController>();
 		score = Make("ScoreSystem").AddComponent<ScoreSystem>();
 		score.randomScore = new int[10];
 		score.score = MakeText("ScoreText", canvas.transform, "0");

@@ -47,7 +47,7 @@ public class AdsAdapter : MonoBehaviour {
 
 	void RewardAfterWatchingVideoAd () {
 		if (SceneManager.GetActiveScene ().name == "Game") {
-			GameSceneUIConTroller.instance.RewardAfterWatchingVideoAd ();
+			GameSceneUIController.instance.RewardAfterWatchingVideoAd ();
 		} else {
 			MainMenuUiController.instance.sMC.RewardAfterWatchingVideoAdd ();
 		}

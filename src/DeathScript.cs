@@ -32,6 +32,6 @@ public class DeathScript : MonoBehaviour {
     void GiveSomeTime() {
         RopeGenerator.instance.canFire = false;
         RopeGenerator.instance.DisableLineRendere();
-        GameSceneUIConTroller.instance.TempDeathButton();
+        GameSceneUIController.instance.TempDeathButton();
     }
 }

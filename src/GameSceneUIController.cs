@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System;
 
-public class GameSceneUIConTroller : MonoBehaviour {
+public class GameSceneUIController : MonoBehaviour {
 
-	public static GameSceneUIConTroller instance;
+	public static GameSceneUIController instance;
 	public GameObject deathMenu, oneMoreMenu;
 	public Button freeVideoButton;
 	public GameObject awardPanel;

@@ -345,7 +345,7 @@ public class GameTests : GameTest
 		Assert.Contains("Share sheet:", Printed());
 
 		ScoreSystem.instance.scoreCount = 20;
-		GameSceneUIConTroller.instance.TryToSetRateUsActive();
+		GameSceneUIController.instance.TryToSetRateUsActive();
 		Click("RateUsButton");
 		Assert.Contains("OpenURL: market://details?id=com.renlero.arrowswings", Printed());
 		Assert.True(Game.isRated);
@@ -381,7 +381,7 @@ public class GameTests : GameTest
 		PlayerPrefs.SetString("sysString", DateTime.Now.AddHours(-5.1).ToBinary().ToString());
 		Click("ReloadButton");
 		EngineHost.Wait(1.1f);
-		Assert.Equal("ready_gift", GameSceneUIConTroller.instance.freeGiftAndVideoButtonImage.sprite.name);
+		Assert.Equal("ready_gift", GameSceneUIController.instance.freeGiftAndVideoButtonImage.sprite.name);
 		AdsNetwork.rewardedVideoLoaded = false;
 		Trigger("enter", "DeathZone", "Player");
 		Assert.True(Find("FreeGiftButton").GetComponent<Button>().interactable);
@@ -395,14 +395,14 @@ public class GameTests : GameTest
 		PlayerPrefs.SetString("sysString", DateTime.Now.AddHours(-4.9).ToBinary().ToString());
 		Click("ReloadButton");
 		EngineHost.Wait(1.1f);
-		Assert.Equal("video_gift", GameSceneUIConTroller.instance.freeGiftAndVideoButtonImage.sprite.name);
+		Assert.Equal("video_gift", GameSceneUIController.instance.freeGiftAndVideoButtonImage.sprite.name);
 	}
 
 	[Fact]
 	public void GiftsPastTheSeventhPayMoreWhenTheTimerIsReady()
 	{
 		StartGame();
-		GameSceneUIConTroller ui = GameSceneUIConTroller.instance;
+		GameSceneUIController ui = GameSceneUIController.instance;
 		ui.freeGiftAndVideoButtonClickCounter = 8;
 		ui.freeGiftAndVideoButtonStateChecker = true;
 		ui.RewardAfterWatchingVideoAd();
