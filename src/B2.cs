@@ -18,7 +18,7 @@ public class B2 : MonoBehaviour {
     private bool sendOnce = true;
     private bool firstTime = true;
 
-    Transform temp;
+    Transform swingPoint;
     public BouncingBoxColliderScript bBox;
     public int colisionCount;
     public bool playerCollided;
@@ -47,8 +47,8 @@ public class B2 : MonoBehaviour {
         b2EdgeCollider = gameObject.GetComponent<EdgeCollider2D>();
         // The first child marks the swing point. It is re-read every frame because the platform
         // moves.
-        temp = gameObject.transform.GetChild(0).transform;
-        playerSwingPosition = temp.position;
+        swingPoint = gameObject.transform.GetChild(0).transform;
+        playerSwingPosition = swingPoint.position;
     }
 
     private void Start() {
@@ -60,7 +60,7 @@ public class B2 : MonoBehaviour {
         BuildingController.instance.InstantiateBuilding(true);
     }
     void Update() {
-        playerSwingPosition = temp.position;
+        playerSwingPosition = swingPoint.position;
         positionOfBlock = transform.position;
         if (wowCollision ) {
             // The descent starts only after a 0.2 s wait. The flag is cleared after each step, so

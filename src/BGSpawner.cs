@@ -36,13 +36,13 @@ public class BGSpawner : MonoBehaviour {
             if (target.transform.position.x == lastX) {
                 //spawn
                 Vector3 newPosition = target.transform.position;
-                float lenny = ((BoxCollider2D)target).size.x;
+                float width = ((BoxCollider2D)target).size.x;
                 for (int i = 0; i < backgrounds.Length; i++) {
                     if (!backgrounds[i].activeInHierarchy)
                     {
                         // Each reused tile goes one collider width further right. For example,
                         // width 20 at x 40 places two free tiles at 60 and 80.
-                        newPosition.x += lenny;
+                        newPosition.x += width;
                         lastX = newPosition.x;
                         backgrounds[i].transform.position = newPosition;
                         backgrounds[i].SetActive(true);
@@ -54,10 +54,10 @@ public class BGSpawner : MonoBehaviour {
             if (target.transform.position.x == lastGrassX) {
                 //spawn
                 Vector3 newPosition = target.transform.position;
-                float lenny = ((BoxCollider2D)target).size.x;
+                float width = ((BoxCollider2D)target).size.x;
                 for (int i = 0; i < grassLines.Length; i++) {
                     if (!grassLines[i].activeInHierarchy) {
-                        newPosition.x += lenny;
+                        newPosition.x += width;
                         lastGrassX = newPosition.x;
                         grassLines[i].transform.position = newPosition;
                         grassLines[i].SetActive(true);

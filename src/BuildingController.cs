@@ -27,8 +27,8 @@ public class BuildingController : MonoBehaviour {
         // range ends at the screen middle.
         midPointOfScreen = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, 0, 0)).x - 195f;
         print("midPointOfScreen " + midPointOfScreen);
-        float sW = 2 * midPointOfScreen;
-        print("fullScreenWidth " + sW);
+        float fullScreenWidth = 2 * midPointOfScreen;
+        print("fullScreenWidth " + fullScreenWidth);
         newMidPoint = midPointOfScreen + 195f;
     }
     public void InstantiateBuilding(bool value) {

@@ -9,7 +9,7 @@ public class CameraMovement : MonoBehaviour {
     public float offset = 4f;
     public bool moveCamera;
     public float speed;
-    float B2PosionxX;
+    float b2PositionX;
     private void Awake() {
         if (instance == null)
         {
@@ -17,7 +17,7 @@ public class CameraMovement : MonoBehaviour {
         }
     }
     public void SetSuccessfullyHitB2Position(float value) {
-        B2PosionxX = value;
+        b2PositionX = value;
     }
     public void MoveCamera(bool value) {
         moveCamera = value;
@@ -28,7 +28,7 @@ public class CameraMovement : MonoBehaviour {
         if (moveCamera) {
             // Slides toward offset past the landed platform's x, at speed units per second,
             // keeping y and z.
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(B2PosionxX + offset, transform.position.y, transform.position.z), speed * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, new Vector3(b2PositionX + offset, transform.position.y, transform.position.z), speed * Time.deltaTime);
         }
        
     }

@@ -34,7 +34,7 @@ public class Movementscript : MonoBehaviour
     public FixedJoint2D Fj;
     public Rigidbody2D playerBodyRigidbody;
     public GameObject dustParticleSystem;
-    private BuildingScript bC2D;
+    private BuildingScript buildingScript;
     public bool safe = true;
     public AnimationClip aimAnimation;
 
@@ -48,7 +48,7 @@ public class Movementscript : MonoBehaviour
 
     public void SetBuildingScript(BuildingScript value)
     {
-        bC2D = value;
+        buildingScript = value;
     }
 
     public void SetB2AndEdgeCollider2D(B2 bb2, EdgeCollider2D bb2EdgeCollider)
@@ -132,7 +132,7 @@ public class Movementscript : MonoBehaviour
 
     void Update()
     {
-        Vector3 newPosition = arrowPosition.position - transform.position;
+        Vector3 directionToArrow = arrowPosition.position - transform.position;
         Debug.DrawRay(transform.position, transform.right * 100, Color.red);
         Debug.DrawRay(transform.position, transform.up * 100, Color.green);
 
@@ -160,7 +160,7 @@ public class Movementscript : MonoBehaviour
                 Fj.enabled = true;
                 playerBody.transform.parent = null;
                 moveForward = false;
-                transform.right = newPosition;
+                transform.right = directionToArrow;
                 // Only the up term is scaled. With swingSpeed 30 at 60 fps it is 220 * 30 / 60 =
                 // 110 units, plus the unit right vector.
                 playerRB.velocity = transform.right + transform.up * 220 * swingSpeed * Time.deltaTime;
@@ -176,7 +176,7 @@ public class Movementscript : MonoBehaviour
     public void IstMoveToCorrectPosition()
     {
 
-        bC2D.CanAlterPlayer(false);
+        buildingScript.CanAlterPlayer(false);
 
         // The body must be parented first, because its local position is relative to this
         // transform.
@@ -290,7 +290,7 @@ public class Movementscript : MonoBehaviour
     public void MissShoot()
     {
         print("miss arrow was called");
-        bC2D.TurnOffBoxCollider();
+        buildingScript.TurnOffBoxCollider();
         RopeGenerator.instance.Fire();
     }
 

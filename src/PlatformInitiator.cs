@@ -28,17 +28,17 @@ public class PlatformInitiator : MonoBehaviour {
     void GenerateARandomNoForSystem()
     {
 
-        // The integer overload excludes the upper bound, so temp is 0 to 5.
-        int temp = Random.Range(0, 6);
+        // The integer overload excludes the upper bound, so system is 0 to 5.
+        int system = Random.Range(0, 6);
 
         // On the first call a draw of 0 becomes 1, so the first platform never uses system_0.
-        if(istTime && temp == 0)
+        if(istTime && system == 0)
         {
-            temp = 1;
+            system = 1;
         }
         istTime = false;
         // Exactly one flag is left true after this switch.
-        switch (temp)
+        switch (system)
         {
             case 0:
                 system_0 = true;

@@ -34,14 +34,14 @@ public class PlayerSelectionSystemManager : MonoBehaviour {
         
        
 
-        var Player = GetComponentsInChildren<SpriteRenderer>();
-        foreach (var item in Player)
+        var spriteRenderers = GetComponentsInChildren<SpriteRenderer>();
+        foreach (var item in spriteRenderers)
         {
             
             string spriteName = item.sprite.name;
             // Sprites are swapped by matching name. A renderer whose sprite has no match in the
             // sheet keeps its current sprite.
-            var newSprite = Array.Find(spriteArr, item2 => item2.name == spriteName );
+            var newSprite = Array.Find(spriteArr, sprite => sprite.name == spriteName );
 
             if(newSprite)
             {

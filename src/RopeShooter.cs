@@ -59,9 +59,9 @@ public class RopeShooter : MonoBehaviour {
 			rope.connectedAnchor = new Vector2(0,0);
 
 			rope.useMotor = true;
-			JointMotor2D m = rope.motor;
-			m.motorSpeed = mootorSpeed;
-			rope.motor = m;
+			JointMotor2D motor = rope.motor;
+			motor.motorSpeed = mootorSpeed;
+			rope.motor = motor;
 		}
 	}
 }

@@ -126,9 +126,9 @@ public class ScoreSystem : MonoBehaviour {
     public void OnDeath()
     {
         AdsAdapter.instance.TryToDisplayInterstitial();
-        int temp = GameController.instance.highScore;
+        int highScore = GameController.instance.highScore;
         // A tie does not update the high score or the leaderboard.
-        if(scoreCount>temp)
+        if(scoreCount>highScore)
         {
             bestScore.text = scoreCount.ToString();
             GPSAdapter.instance.AddScoreToLeaderboard("CgkI1NXFitgREAIQGA", scoreCount);
@@ -136,7 +136,7 @@ public class ScoreSystem : MonoBehaviour {
         }
         else
         {
-            bestScore.text = temp.ToString();
+            bestScore.text = highScore.ToString();
         }
         deathPanelScore.text = scoreCount.ToString();
 

@@ -123,9 +123,9 @@ public class ShopMenuController : MonoBehaviour {
 			MainMenuUiController.instance.AddDiamonds(30);
 			break;
 		default:
-			int rewardCounter = Random.Range(12,17);
-			PerformRewardAnimation(rewardCounter);
-			MainMenuUiController.instance.AddDiamonds(rewardCounter);
+			int reward = Random.Range(12,17);
+			PerformRewardAnimation(reward);
+			MainMenuUiController.instance.AddDiamonds(reward);
 			break;
 		}
 		GameController.instance.freeGiftAndVideoButtonClickCounter = freeGiftAndVideoButtonClickCounter;

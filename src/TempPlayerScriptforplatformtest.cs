@@ -27,7 +27,7 @@ public class TempPlayerScriptforplatformtest : MonoBehaviour {
 		isGrounded = Physics2D.OverlapPoint(groundCheck.position, whatIsGround);
 
 		float horizontalAxix = Input.GetAxis("Horizontal");
-		Vector3 force = new Vector3 (horizontalAxix * speed, rb.velocity.y,0);
-		rb.velocity = force;
+		Vector3 velocity = new Vector3 (horizontalAxix * speed, rb.velocity.y,0);
+		rb.velocity = velocity;
 	}
 }
