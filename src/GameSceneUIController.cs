@@ -59,9 +59,7 @@ public class GameSceneUIController : MonoBehaviour {
 		currentDateForRateUs = System.DateTime.Now;
 		// Expects rateUsString to hold a value written by DateTime.ToBinary, as string text
 		// parsable as a long.
-		long temp = Convert.ToInt64(PlayerPrefs.GetString("rateUsString"));
-
-		DateTime savedDateForRateUs = DateTime.FromBinary(temp);
+		DateTime savedDateForRateUs = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("rateUsString")));
 		print ("oldDate: " + savedDateForRateUs);
 
 		var difference = currentDateForRateUs.Subtract(savedDateForRateUs);
@@ -73,8 +71,7 @@ public class GameSceneUIController : MonoBehaviour {
 	public void CheckCurrentTime()
 	{
 		currentDate = System.DateTime.Now;
-		long temp = Convert.ToInt64 (PlayerPrefs.GetString ("sysString"));
-		DateTime savedDate = DateTime.FromBinary (temp);
+		DateTime savedDate = DateTime.FromBinary (Convert.ToInt64 (PlayerPrefs.GetString ("sysString")));
 
 		var difference = currentDate.Subtract (savedDate);
 		// Fractional hours. For example, saved at 10:00 and checked at 15:30 gives 5.5, which

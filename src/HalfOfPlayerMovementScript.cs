@@ -18,7 +18,6 @@ public class HalfOfPlayerMovementScript : MonoBehaviour {
 	}
 
     private void OnCollisionEnter2D(Collision2D col) {
-        int count = 0;
         if (makeDust || playerMovingOnPlatform)
         {
             makeDust = false;

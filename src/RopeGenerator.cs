@@ -40,10 +40,9 @@ public class RopeGenerator : MonoBehaviour
         GPSAdapter.instance.IncrementAchievement("CgkI1NXFitgREAIQBw", 1);
         GPSAdapter.instance.IncrementAchievement("CgkI1NXFitgREAIQCA", 1);
         GPSAdapter.instance.IncrementAchievement("CgkI1NXFitgREAIQCQ", 1);
-        int temp = GameController.instance.selectedWeapon;
         // Weapons 0-11 pick the colour at the same index; any other value leaves chosenColor at
         // its default.
-        switch(temp)
+        switch(GameController.instance.selectedWeapon)
         {
             case 0:
                 {

@@ -53,8 +53,7 @@ public class RopeShooter : MonoBehaviour {
 			// on the hit, (0,0) is a world point.
 			rope.autoConfigureConnectedAnchor = false;
 
-			Transform anchor = anchorTransform;
-			Vector3 localAnchor = transform.InverseTransformPoint (anchor.position);
+			Vector3 localAnchor = transform.InverseTransformPoint (anchorTransform.position);
 			rope.anchor = new Vector2 (localAnchor.x, localAnchor.y);
 			rope.connectedAnchor = new Vector2(0,0);
 
